@@ -428,6 +428,7 @@ namespace ChangjieFinder
                                         k = k + 1;
                                         charDoneCount = charDoneCount + 1;
                                     }else{
+                                        pointer = pointer - k;
                                         k = 0;
                                         charDoneCount = 0;
                                     }
