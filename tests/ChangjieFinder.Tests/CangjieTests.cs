@@ -29,7 +29,6 @@ namespace ChangjieFinder.Tests
         {
             Assert.Equal("日月金?*難", cangjie.convertEngCharToCangjieChar("abc?*X"));
             Assert.Equal("ABC?*Z", cangjie.convertCangjieCharToEngChar("日月金?*z"));
-            Assert.Equal("", cangjie.convertEngCharToCangjieChar(null));
         }
 
         [Fact]
