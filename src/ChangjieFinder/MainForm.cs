@@ -54,7 +54,8 @@ namespace ChangjieFinder
             resultList.Items.Clear();
             string[,] codes = cangjie.convertToCangjieCode(inputBox.Text);
             for (int i = 0; i < codes.GetLength(0); i++)
-                resultList.Items.Add(row(codes[i, 0], codes[i, 1]));
+                if (codes[i, 0] != null)
+                    resultList.Items.Add(row(codes[i, 0], codes[i, 1]));
         }
 
         /// <summary>

@@ -47,7 +47,8 @@ namespace ChangjieFinder
             
             for (int i = 0; i < source.Length; i++)
             {
-                byte[] utf16str = Encoding.Unicode.GetBytes(source[i].ToString());
+                string character = char.IsSurrogatePair(source, i) ? source.Substring(i, 2) : source[i].ToString();
+                byte[] utf16str = Encoding.Unicode.GetBytes(character);
                 string UTF16Code = "";
 
                 //convert from little endian to big endian
@@ -61,7 +62,8 @@ namespace ChangjieFinder
                 UTF16Code = utf16ToCodePoint(utf16str);
                 
                 collection[i, 1] = (String)table[UTF16Code];
-                collection[i, 0] = source[i].ToString();
+                collection[i, 0] = character;
+                i += character.Length - 1;
             }
             return collection;
         }
