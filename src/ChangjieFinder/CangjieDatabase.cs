@@ -1,7 +1,6 @@
 using System.Collections;
 using System.IO;
 using System.IO.Compression;
-using System.Windows.Forms;
 
 namespace ChangjieFinder
 {

@@ -43,7 +43,6 @@ namespace ChangjieFinder
                 table = new CangjieData().getHash();
 
             string[,] collection = new string[source.Length, 2];
-            Encoding encodingUTF16 = Encoding.GetEncoding("utf-16");
             
             for (int i = 0; i < source.Length; i++)
             {
@@ -407,8 +406,6 @@ namespace ChangjieFinder
                         }
 
                         string[] arrStr = strTemp.Split('*');
-                        string arrCnt = strTemp.Replace("*", "");
-                        int charCount = arrCnt.Length;
                         int charDoneCount = 0;
                         int totalDone = 0;
 
