@@ -30,9 +30,9 @@ namespace ChangjieFinder
             }
             else
             {
-                ushort A = (ushort)((source[0] << 8) + source[1]);
-                ushort B = (ushort)((source[2] << 8) + source[3]);
-                return (((A << 10) + B) - 0x35FDC00).ToString("X5");
+                ushort high = (ushort)((source[0] << 8) + source[1]);
+                ushort low = (ushort)((source[2] << 8) + source[3]);
+                return (((high << 10) + low) - 0x35FDC00).ToString("X5");
             }
         }
         
@@ -318,7 +318,7 @@ namespace ChangjieFinder
             char[] tempchr;
             string tempValue = "";
             string tempKey = "";
-            string tempStr2 = "";
+            string keysWithoutStar = "";
             Boolean OK = false;
 
             foreach (DictionaryEntry de in table)
@@ -327,13 +327,13 @@ namespace ChangjieFinder
                 tempValue = de.Value.ToString();
 
                 tempchr = tempValue.ToCharArray();
-                tempStr2 = code.Replace("*", "");
+                keysWithoutStar = code.Replace("*", "");
 
-                if (tempStr2.Length > tempValue.Length) continue;
+                if (keysWithoutStar.Length > tempValue.Length) continue;
 
-                if (tempStr2.Length == code.Length)
+                if (keysWithoutStar.Length == code.Length)
                 {
-                    if (tempStr2.Length != tempValue.Length) continue;
+                    if (keysWithoutStar.Length != tempValue.Length) continue;
 
                     for (int i = 0; i < chr.Length; i++ )
                     {
@@ -365,19 +365,19 @@ namespace ChangjieFinder
                     if (lastStr[lastStr.Length - 1].Replace("?", "").Length != 0)
                     {
                         char[] lastChar = lastStr[lastStr.Length - 1].ToCharArray();
-                        Boolean lastok = false;
+                        Boolean lastMismatch = false;
                         for (int i = lastChar.Length - 1; i >= 0; i-- )
                         {
                             if (lastChar[i] != '?')
                             {
                                 if (tempchr[tempchr.Length - lastChar.Length + i] != lastChar[i])
                                 {
-                                    lastok = true;
+                                    lastMismatch = true;
                                 }
                                 break;
                             }
                         }
-                        if (lastok == true) continue;
+                        if (lastMismatch == true) continue;
                     }
                 }else if (code.Substring(code.Length - 1, 1) != "*"){
                     if (code.Substring(code.Length - 1, 1) != tempValue.Substring(tempValue.Length - 1, 1)) continue;
