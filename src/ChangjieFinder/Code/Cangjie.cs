@@ -48,7 +48,6 @@ namespace ChangjieFinder
             {
                 string character = char.IsSurrogatePair(source, i) ? source.Substring(i, 2) : source[i].ToString();
                 byte[] utf16str = Encoding.Unicode.GetBytes(character);
-                string UTF16Code = "";
 
                 //convert from little endian to big endian
                 for (int j = 0; j < utf16str.Length; j += 2)
@@ -58,9 +57,9 @@ namespace ChangjieFinder
                     utf16str[j + 1] = temp;
                 }
                 
-                UTF16Code = utf16ToCodePoint(utf16str);
+                string codePoint = utf16ToCodePoint(utf16str);
                 
-                collection[i, 1] = (String)table[UTF16Code];
+                collection[i, 1] = (String)table[codePoint];
                 collection[i, 0] = character;
                 i += character.Length - 1;
             }
