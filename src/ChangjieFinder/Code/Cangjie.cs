@@ -82,9 +82,7 @@ namespace ChangjieFinder
             char[] chr = src.ToCharArray();
             for (int i = 0; i < chr.Length; i++)
             {
-                int tmpI = Convert.ToInt32(chr[i]);
-
-                switch (tmpI)
+                switch (Convert.ToInt32(chr[i]))
                 {
                     case 65:
                         strRes = strRes + "日";
@@ -178,9 +176,7 @@ namespace ChangjieFinder
             char[] chr = src.ToCharArray();
             for (int i = 0; i < chr.Length; i++)
             {
-                int tmpI = Convert.ToInt32(chr[i]);
-
-                switch (tmpI)
+                switch (Convert.ToInt32(chr[i]))
                 {
                     case 26085:
                         strRes = strRes + "A";
