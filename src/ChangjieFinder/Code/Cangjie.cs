@@ -267,7 +267,7 @@ namespace ChangjieFinder
             if (table == null)
                 table = new CangjieData().getHash();
 
-            Hashtable getData = new Hashtable();
+            Hashtable found = new Hashtable();
             char[] chr = code.ToCharArray();
             char[] tempchr;
             string tempValue = "";
@@ -295,11 +295,11 @@ namespace ChangjieFinder
 
 
                 if (valueDone == tempchr.Length)
-                    getData.Add(tempKey, tempValue);
+                    found.Add(tempKey, tempValue);
 
                 valueDone = 0;
             }
-            return getData;
+            return found;
         }
 
         public Hashtable searchCode(string code)
@@ -308,7 +308,7 @@ namespace ChangjieFinder
             if (table == null)
                 table = new CangjieData().getHash();
 
-            Hashtable getData = new Hashtable();
+            Hashtable found = new Hashtable();
             char[] chr = code.ToCharArray();
             char[] tempchr;
             string tempValue = "";
@@ -346,7 +346,7 @@ namespace ChangjieFinder
 
                     if (OK == true)
                     {
-                        getData.Add(tempKey, tempValue);
+                        found.Add(tempKey, tempValue);
                         continue;
                     }
                 }
@@ -460,11 +460,11 @@ namespace ChangjieFinder
                 }
                 if (OK == true)
                 {
-                    getData.Add(tempKey, tempValue);
+                    found.Add(tempKey, tempValue);
                 }
                 OK = false;
             }
-            return getData;
+            return found;
         }
     }
 }
