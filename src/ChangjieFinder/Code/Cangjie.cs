@@ -391,16 +391,16 @@ namespace ChangjieFinder
                             break;
                         }
 
-                        string strTemp = "";
+                        string afterStar = "";
                         int pointer = i;
                         int stage = 0;
 
                         for (int j = i + 1; j < chr.Length; j++)
                         {
-                            strTemp = strTemp + chr[j].ToString();
+                            afterStar = afterStar + chr[j].ToString();
                         }
 
-                        string[] arrStr = strTemp.Split('*');
+                        string[] arrStr = afterStar.Split('*');
                         int charDoneCount = 0;
                         int totalDone = 0;
 
